@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour; it only marks an object.
+/// </summary>
+public class EffectsModel : MonoBehaviour
+{
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+public class TolosUtility : MonoBehaviour
+{
+    /// <summary>
+    /// Reuses an existing entry for the event type if the EventTrigger has one, so repeated calls
+    /// add listeners to a single entry rather than duplicate entries.
+    /// </summary>
+    public static void AddEventTriggerEvent(Component obj, EventTriggerType eventType, UnityAction<BaseEventData> callback)
+    {
+        EventTrigger.Entry entry = null;
+        EventTrigger et = obj.GetComponent<EventTrigger>();
+        if (et != null)
+        {
+            foreach (EventTrigger.Entry tempEntryr in et.triggers)
+            {
+                if (tempEntryr.eventID == eventType)
+                {
+                    entry = tempEntryr;
+                    break;
+                }
+            }
+        }
+        else
+        {
+            // Without an EventTrigger on the object, one is added, and the entry is created below.
+            et = obj.gameObject.AddComponent<EventTrigger>();
+        }
+
+        if (entry == null)
+        {
+            entry = new EventTrigger.Entry();
+            entry.eventID = eventType;
+            entry.callback = new EventTrigger.TriggerEvent();
+            et.triggers.Add(entry);
+        }
+
+
+        entry.callback.AddListener(callback);
+    }
+
+    public static void SendShakeEvent()
+    {
+    }
+
+    public static void SendMessageToAnroid(string methoName, string objectName)
+    {
+    }
+}
