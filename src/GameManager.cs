@@ -334,7 +334,7 @@ public class GameManager : MonoBehaviour
     public void VictoryContinueAction()
     {
         currentLevel += 1;
-        goldValue = goldValue + currentGold;
+        goldValue = PlayerPrefs.GetInt("Gold") + currentGold;
         PlayerPrefs.SetInt("Level", currentLevel);
         PlayerPrefs.SetInt("Gold", goldValue);
         gamePanel.ShowLevel(currentLevel);
@@ -402,6 +402,7 @@ public class GameManager : MonoBehaviour
         // currentLevel is 1-based here, while CreateTemp indexes with it unchanged to get the next
         // level.
         var length = levelData.levels[currentLevel - 1].rows.Count;
+        PlaneCtrl.instance.JudgePlane(length);
         boost = levelData.levels[currentLevel - 1].boost;
         process = levelData.levels[currentLevel - 1].process;
         currentGold = levelData.levels[currentLevel - 1].award;
@@ -438,6 +439,7 @@ public class GameManager : MonoBehaviour
         }
         tempList = new List<GamePillars>();
         var length = levelData.levels[currentLevel].rows.Count;
+        PlaneCtrl.instance.JudgePlane(length);
         boost = levelData.levels[currentLevel].boost;
         process = levelData.levels[currentLevel].process;
         currentGold = levelData.levels[currentLevel].award;
