@@ -106,15 +106,15 @@ public class ShopPanel : MonoBehaviour
                 timer += Time.deltaTime;
                 if (timer > offsetTime)
                 {
-                    if (currentVector == slideVector.left)//如果当前事件的动作状态 和 上一个相同  就不管
+                    if (currentVector != slideVector.nullVector)//这次触摸已经翻过页  就不管
                     {
                         return;
                     }
                     else
                     {
-                        currentVector = slideVector.left;//设置
+                        currentVector = currentPos.x < lastPos.x ? slideVector.left : slideVector.right;//设置
+                        pageListIndex = System.Math.Clamp(pageListIndex + (currentVector == slideVector.left ? 1 : -1), 0, 2);
                     }
-                    return;
                 }
                 JudgeMove();
             }

@@ -43,6 +43,7 @@ public class TolosUtility : MonoBehaviour
 
     public static void SendShakeEvent()
     {
+        if (SettingPanel.instance.isShake) Handheld.Vibrate();
     }
 
     public static void SendMessageToAnroid(string methoName, string objectName)
