@@ -31,7 +31,7 @@ public static class Program
                     GameManager.instance.pillarsList[int.Parse(words[1]) - 1].GetComponent<EventTrigger>().OnPointerClick(new BaseEventData());
                     break;
                 case "click":
-                    Click(line.Substring(line.IndexOf("click") + 5).Trim());
+                    Click(words[1]);
                     break;
                 case "swipe" when words[1] == "left" || words[1] == "right":
                     Swipe(words[1] == "left" ? 800 : 200, words[1] == "left" ? 200 : 800);
