@@ -328,8 +328,9 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the next level and the summed gold, slides the old board out and the pre-built board
-    /// in. CreateTemp must have filled tempList first.
+    /// Saves the next level and the summed gold, takes up the next level's boost, process and award,
+    /// slides the old board out and the pre-built board in. CreateTemp must have filled tempList
+    /// first.
     /// </summary>
     public void VictoryContinueAction()
     {
@@ -338,6 +339,9 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("Level", currentLevel);
         PlayerPrefs.SetInt("Gold", goldValue);
         gamePanel.ShowLevel(currentLevel);
+        boost = levelData.levels[currentLevel - 1].boost;
+        process = levelData.levels[currentLevel - 1].process;
+        currentGold = levelData.levels[currentLevel - 1].award;
 
         mainPos.DOLocalMoveX(-30, 0.5f).OnComplete(() =>
         {
@@ -440,9 +444,6 @@ public class GameManager : MonoBehaviour
         tempList = new List<GamePillars>();
         var length = levelData.levels[currentLevel].rows.Count;
         PlaneCtrl.instance.JudgePlane(length);
-        boost = levelData.levels[currentLevel].boost;
-        process = levelData.levels[currentLevel].process;
-        currentGold = levelData.levels[currentLevel].award;
         List<Vector3> list = GetPostion(length);
         for (int i = 0; i < levelData.levels[currentLevel].rows.Count; i++)
         {

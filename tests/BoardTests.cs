@@ -84,8 +84,9 @@ public class BoardTests
 
         var printed = Play.Printed("wait 5");
         Assert.Contains("[speaker] clip 2", printed);
-        Assert.Equal("+" + GameManager.instance.currentGold, Play.Text("GoldText"));
-        Assert.Null(GameObject.Find("AdPanel"));
+        Assert.Equal("+10", Play.Text("GoldText"));
+        Assert.Equal("Get X2", Play.Text("GetText"));
+        Assert.Equal("20", Play.Text("AdText"));
         Assert.Equal("20", Play.Text("ScheduleText"));
         Assert.Equal(0.2f, GameObject.Find("ScheduleImg").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
         Assert.NotNull(GameObject.Find("Effects(Clone)"));
@@ -100,7 +101,7 @@ public class BoardTests
         Play.Start(1);
         Play.Type("tap 1", "tap 2", "wait 5", "click ContinueBtn");
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(GameManager.instance.currentGold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(10, PlayerPrefs.GetInt("Gold"));
         Assert.Equal(0.2f, PlayerPrefs.GetFloat("process"), 3);
         Assert.Equal("Level  2", Play.Text("LevelText"));
         Assert.Null(GameObject.Find("VictoryPanel"));
@@ -108,8 +109,8 @@ public class BoardTests
         Assert.Equal(0, Play.Find("OutsidePos").childCount);
 
         Play.Type("tap 1", "tap 2", "wait 5");
-        Assert.Equal("Get X3", Play.Text("GetText"));
-        Assert.Equal((GameManager.instance.currentGold * 3).ToString(), Play.Text("AdText"));
+        Assert.Equal("+20", Play.Text("GoldText"));
+        Assert.Null(GameObject.Find("AdPanel"));
     }
 
     [Fact]
@@ -119,12 +120,12 @@ public class BoardTests
         Play.Type("tap 2", "tap 1", "wait 5", "click ContinueBtn");
         Assert.Equal(1, PlayerPrefs.GetInt("Level"));
         Assert.Equal("Level  1", Play.Text("LevelText"));
-        Assert.Equal(GameManager.instance.currentGold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(50, PlayerPrefs.GetInt("Gold"));
 
         Play.Start(1, 400);
         Play.Type("click ShopBtn", "click Item_1", "click BuyBtn", "click BackBtn");
         Play.Type("tap 1", "tap 2", "wait 5", "click ContinueBtn");
-        Assert.Equal(100 + GameManager.instance.currentGold, PlayerPrefs.GetInt("Gold"));
+        Assert.Equal(110, PlayerPrefs.GetInt("Gold"));
     }
 
     [Fact]
