@@ -52,6 +52,7 @@ public class ShopItemController : MonoBehaviour
         {
             currentObj.SetActive(false);
             currentObj = obj;
+            currentObj.SetActive(true);
         }
     }
 }

@@ -67,6 +67,7 @@ public class PanelTests
         Assert.Null(GameObject.Find("UnlockSelected"));
         Play.Type("click Item_1", "click Item_2");
         Assert.Equal("Item_2", ShopItemController.instance.GetSelectedItem().name);
+        Assert.NotNull(GameObject.Find("UnlockSelected"));
 
         Play.Type("click BuyBtn");
         Assert.Equal("Unlock", ShopItemController.instance.GetSelectedItem().state);
