@@ -21,8 +21,8 @@ public class AndroidInterface : MonoBehaviour
         if (GUI.Button(new Rect(200,400,800,200), ""))
         {
 
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
             // Calls a Java method named "test" on the current activity, passing a fixed string
             // argument.
@@ -32,8 +32,8 @@ public class AndroidInterface : MonoBehaviour
 
         if (GUI.Button(new Rect(400, 800, 800, 200), ""))
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
             jo.Call("test2", "res");
         }
@@ -49,7 +49,8 @@ public class AndroidInterface : MonoBehaviour
                     text2.text = "执行OnBtnClickAsync方法";
         // Takes the JSON reply from a new Unity2Android Java object; a null reply falls through to
         // the else branch.
-        string json = (new AndroidJavaObject("com.telvarel.unity.Unity2Android")).Call<string>("test2", "res");
+        using AndroidJavaObject unity2Android = new AndroidJavaObject("com.telvarel.unity.Unity2Android");
+        string json = unity2Android.Call<string>("test2", "res");
         text2.text = json;
         if (json != null)
         {

@@ -48,8 +48,8 @@ public class TolosUtility : MonoBehaviour
 
     public static void SendMessageToAnroid(string methoName, string objectName)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call(methoName, objectName);
     }
 }

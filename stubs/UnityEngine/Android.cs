@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal object target;
 
@@ -21,6 +21,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) => Invoke(methodName, args);
 
         public T Call<T>(string methodName, params object[] args) => (T)Invoke(methodName, args);
+
+        public void Dispose() => target = null;
 
         object Invoke(string methodName, object[] args) => target.GetType().GetMethod(methodName).Invoke(target, args);
     }
