@@ -56,7 +56,7 @@ public class AndroidInterface : MonoBehaviour
         {
             // A malformed reply may still parse, leaving fields at their defaults, so ret can read
             // 0.
-            var file = GetData2<status>(json);
+            var file = GetData<status>(json);
             text2.text = file.ret.ToString();
 
 
@@ -68,7 +68,7 @@ public class AndroidInterface : MonoBehaviour
         }
     }
     
-    public static T GetData2<T>(string text) where T : class
+    public static T GetData<T>(string text) where T : class
     {
         return JsonUtility.FromJson<T>(text);
     }

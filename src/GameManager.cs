@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour
                     }
                     Transform item = list[i];
                     item.parent = targetPillars.childParent;
-                    // Sibling index 0 puts moved rings first in childParent, and later InitDate
+                    // Sibling index 0 puts moved rings first in childParent, and later InitData
                     // rebuilds childList in that order.
                     item.SetSiblingIndex(0);
                     item.localEulerAngles = Vector3.zero;
@@ -174,13 +174,13 @@ public class GameManager : MonoBehaviour
                         // Slot spacing is 0.35 per ring. With 2 rings already present, the next
                         // one lands at y = 0.7.
                         float position = pillarsPos * 0.35f;
-                        Vector3 targtePos = new Vector3(0, position, 0);
-                        Vector3 Qpos = new Vector3(0, position + offset, 0);
-                        item.DOLocalMove(targtePos, 0.3f).OnComplete(() =>
+                        Vector3 targetPos = new Vector3(0, position, 0);
+                        Vector3 bouncePos = new Vector3(0, position + offset, 0);
+                        item.DOLocalMove(targetPos, 0.3f).OnComplete(() =>
                         {
-                            item.DOLocalMove(Qpos, 0.1f).OnComplete(() =>
+                            item.DOLocalMove(bouncePos, 0.1f).OnComplete(() =>
                             {
-                                item.DOLocalMove(targtePos, 0.1f);
+                                item.DOLocalMove(targetPos, 0.1f);
                             });
                             PlayAudio(0);
                         });
@@ -212,13 +212,13 @@ public class GameManager : MonoBehaviour
                     item.DOLocalMove(vector3, 0.3f).OnComplete(() =>
                     {
                         float position = pillarsPos * 0.35f;
-                        Vector3 targtePos = new Vector3(0, position, 0);
-                        Vector3 Qpos = new Vector3(0, position + offset, 0);
-                        item.DOLocalMove(targtePos, 0.3f).OnComplete(() =>
+                        Vector3 targetPos = new Vector3(0, position, 0);
+                        Vector3 bouncePos = new Vector3(0, position + offset, 0);
+                        item.DOLocalMove(targetPos, 0.3f).OnComplete(() =>
                         {
-                            item.DOLocalMove(Qpos, 0.1f).OnComplete(() =>
+                            item.DOLocalMove(bouncePos, 0.1f).OnComplete(() =>
                             {
-                                item.DOLocalMove(targtePos, 0.1f);
+                                item.DOLocalMove(targetPos, 0.1f);
                             });
                             PlayAudio(0);
                         });
@@ -245,13 +245,13 @@ public class GameManager : MonoBehaviour
                     item.DOLocalMoveX(0, 0.3f).OnComplete(() =>
                     {
                         float position = pillarsPos * 0.35f;
-                        Vector3 targtePos = new Vector3(0, position, 0);
-                        Vector3 Qpos = new Vector3(0, position + offset, 0);
-                        item.DOLocalMove(targtePos, 0.3f).OnComplete(() =>
+                        Vector3 targetPos = new Vector3(0, position, 0);
+                        Vector3 bouncePos = new Vector3(0, position + offset, 0);
+                        item.DOLocalMove(targetPos, 0.3f).OnComplete(() =>
                         {
-                            item.DOLocalMove(Qpos, 0.1f).OnComplete(() =>
+                            item.DOLocalMove(bouncePos, 0.1f).OnComplete(() =>
                             {
-                                item.DOLocalMove(targtePos, 0.1f);
+                                item.DOLocalMove(targetPos, 0.1f);
                             });
                             PlayAudio(0);
                         });
@@ -285,11 +285,11 @@ public class GameManager : MonoBehaviour
                 float position = (count - i) * 0.35f;
                 item.DOLocalMoveY(position, 0.3f).SetDelay((count - i) * 0.02f).OnComplete(() =>
                 {
-                    Vector3 targtePos = new Vector3(0, position, 0);
-                    Vector3 Qpos = new Vector3(0, position + offset, 0);
-                    item.DOLocalMove(Qpos, 0.1f).OnComplete(() =>
+                    Vector3 targetPos = new Vector3(0, position, 0);
+                    Vector3 bouncePos = new Vector3(0, position + offset, 0);
+                    item.DOLocalMove(bouncePos, 0.1f).OnComplete(() =>
                     {
-                        item.DOLocalMove(targtePos, 0.1f);
+                        item.DOLocalMove(targetPos, 0.1f);
                     });
 
                 });
@@ -302,7 +302,7 @@ public class GameManager : MonoBehaviour
             // Every column is re-checked. Columns with a target of 0 always count as done.
             for (int i = 0; i < pillarsList.Count; i++)
             {
-                pillarsList[i].GetReset();
+                pillarsList[i].CheckResult();
                 if (pillarsList[i].isResult == false)
                 {
                     iswin = false;
@@ -369,8 +369,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void InitObj()
     {
-        currentObj.GetComponent<GamePillars>().InitDate();
-        targetObj.GetComponent<GamePillars>().InitDate();
+        currentObj.GetComponent<GamePillars>().InitData();
+        targetObj.GetComponent<GamePillars>().InitData();
         currentObj = null;
         targetObj = null;
     }
@@ -411,7 +411,7 @@ public class GameManager : MonoBehaviour
         process = levelData.levels[currentLevel - 1].process;
         currentGold = levelData.levels[currentLevel - 1].award;
 
-        List<Vector3> list = GetPostion(length);
+        List<Vector3> list = GetPosition(length);
         for (int i = 0; i < levelData.levels[currentLevel - 1].rows.Count; i++)
         {
             int tall = levelData.levels[currentLevel - 1].rows[i].tall;
@@ -444,7 +444,7 @@ public class GameManager : MonoBehaviour
         tempList = new List<GamePillars>();
         var length = levelData.levels[currentLevel].rows.Count;
         PlaneCtrl.instance.JudgePlane(length);
-        List<Vector3> list = GetPostion(length);
+        List<Vector3> list = GetPosition(length);
         for (int i = 0; i < levelData.levels[currentLevel].rows.Count; i++)
         {
             int tall = levelData.levels[currentLevel].rows[i].tall;
@@ -463,7 +463,7 @@ public class GameManager : MonoBehaviour
     /// Layouts are indexed from a column count of 2, so p=2 reads columnCounts[0]. The loop also
     /// fills xRotates, which the callers index in parallel with the positions.
     /// </summary>
-    private List<Vector3> GetPostion(int p)
+    private List<Vector3> GetPosition(int p)
     {
         List<Vector3> list = new List<Vector3>();
         xRotates = new List<float>();

@@ -71,12 +71,12 @@ public class GamePillars : MonoBehaviour
             index = 1;
             GameObject obj = Instantiate((GameObject)Resources.Load("Circles/Circle_" + index), childParent);
 
-            float circlindex = (circle - 1 - i) * 0.35f;
-            obj.transform.localPosition = new Vector3(0, circlindex, 0);
+            float circleY = (circle - 1 - i) * 0.35f;
+            obj.transform.localPosition = new Vector3(0, circleY, 0);
             childList.Add(obj.transform);
         }
 
-        GetReset();
+        CheckResult();
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public class GamePillars : MonoBehaviour
     /// <summary>
     /// Resets to the lowered state and rebuilds childList from the current child order.
     /// </summary>
-    public void InitDate()
+    public void InitData()
     {
         isMove = false;
         childList = new List<Transform>();
@@ -242,7 +242,7 @@ public class GamePillars : MonoBehaviour
     /// Done when the ring count equals the target. Columns with a target of 0 are always done and
     /// never show the OK icon.
     /// </summary>
-    public void GetReset()
+    public void CheckResult()
     {
         StartCoroutine(LoadColor());
         if (resultPillars == 0)

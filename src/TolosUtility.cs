@@ -14,11 +14,11 @@ public class TolosUtility : MonoBehaviour
         EventTrigger et = obj.GetComponent<EventTrigger>();
         if (et != null)
         {
-            foreach (EventTrigger.Entry tempEntryr in et.triggers)
+            foreach (EventTrigger.Entry tempEntry in et.triggers)
             {
-                if (tempEntryr.eventID == eventType)
+                if (tempEntry.eventID == eventType)
                 {
-                    entry = tempEntryr;
+                    entry = tempEntry;
                     break;
                 }
             }
@@ -46,10 +46,10 @@ public class TolosUtility : MonoBehaviour
         if (SettingPanel.instance.isShake) Handheld.Vibrate();
     }
 
-    public static void SendMessageToAnroid(string methoName, string objectName)
+    public static void SendMessageToAndroid(string methodName, string objectName)
     {
         using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call(methoName, objectName);
+        jo.Call(methodName, objectName);
     }
 }
