@@ -138,8 +138,6 @@ public class GameManager : MonoBehaviour
 
             List<Transform> list = currentPillars.childList;
 
-            var t = list.Count;
-
             // Read before any ring is reparented, so it is the first free slot. The tween
             // callbacks then raise it by one for each ring that lands.
             var pillarsPos = targetPillars.childParent.childCount; //目标childParent下子节点的数量

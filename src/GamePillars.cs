@@ -47,9 +47,9 @@ public class GamePillars : MonoBehaviour
         Debug.Log(string.Format("游戏对象：{0}，目标数量：{1}，已有数量：{2}，最大数量：{3}", gameObject.name, target, circle, tall));
         resultPillars = target;
         maxPillars = tall;
-        tolerantMat = (Material)Resources.Load("Materials/Tolerant");
-        changerMat = (Material)Resources.Load("Materials/Stick_Tile 11");
-        donutsMat = (Material)Resources.Load("Materials/Stick_Tile 1");
+        tolerantMat = Resources.Load<Material>("Materials/Tolerant");
+        changerMat = Resources.Load<Material>("Materials/Stick_Tile 11");
+        donutsMat = Resources.Load<Material>("Materials/Stick_Tile 1");
 
         if (target != 0)
         {
@@ -69,7 +69,7 @@ public class GamePillars : MonoBehaviour
             int index = Random.Range(1, 7);
             // Overrides the random pick, so every ring uses Circle_1.
             index = 1;
-            GameObject obj = Instantiate((GameObject)Resources.Load("Circles/Circle_" + index), childParent);
+            GameObject obj = Instantiate(Resources.Load<GameObject>("Circles/Circle_" + index), childParent);
 
             float circleY = (circle - 1 - i) * 0.35f;
             obj.transform.localPosition = new Vector3(0, circleY, 0);

@@ -33,8 +33,7 @@ public class VictoryPanel : MonoBehaviour
 
         transform.Find("AdPanel").GetComponent<Button>().onClick.AddListener(()
             => { Debug.Log("播放广告"); });
-        Vector3 vector3 = new Vector3(1.1f,1.1f,1.1f);
-        getText.DOScale(vector3, 1f).SetLoops(-1, LoopType.Yoyo);
+        getText.DOScale(new Vector3(1.1f,1.1f,1.1f), 1f).SetLoops(-1, LoopType.Yoyo);
     }
     public void InterstitialCallback(string status)
     {
